@@ -17,11 +17,10 @@ public class against_clock : MonoBehaviour {
 			yourText = UI_target.GetComponent<UILabel> (); 
 			yourText.text = timer.ToString("F1");
 			// Clamping to 0 keeps a negative time off the label when a frame overshoots.
+			timer -= Time.deltaTime;
 			if (timer <= 0){ 
 				timer = 0;
 				saves.level_failed = true;
-			} else {
-				timer -= Time.deltaTime;
 			}
 		}
 	}
