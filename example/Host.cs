@@ -93,9 +93,11 @@ public static class Host {
 			// The plane starts first and hides the wheel and controls, which the mission then shows.
 			GameObject waypoints = Make("waypoints", 0, 20, 0);
 			for (int i = 1; i <= 4; i++) {
-				Make("w" + i, 0, 20, 20 * i, waypoints);
+				Make("w" + i, 0, 20, 40 * i, waypoints);
 			}
-			Add<Planeplayer>(Make("plane", 0, 20, 0)).waypoints = waypoints;
+			Planeplayer plane = Add<Planeplayer>(Make("plane", 0, 20, 0));
+			plane.waypoints = waypoints;
+			plane.Speed = 10;
 
 			Mission_script mission = Add<Mission_script>(Make("mission_screen", 0, 0));
 			mission.UI = Make("UI", 512, 384);
