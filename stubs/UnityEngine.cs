@@ -256,8 +256,9 @@ namespace UnityEngine {
 					if (d == 0) {
 						if (Math.Abs(offset) > h) far = -1;
 					} else {
-						near = Math.Max(near, Math.Min((-h - offset) / d, (h - offset) / d));
-						far = Math.Min(far, Math.Max((-h - offset) / d, (h - offset) / d));
+						float t1 = (-h - offset) / d, t2 = (h - offset) / d;
+						near = Math.Max(near, Math.Min(t1, t2));
+						far = Math.Min(far, Math.Max(t1, t2));
 					}
 				}
 				if (near <= far && near < best) {
