@@ -140,8 +140,9 @@ public static class Host {
 		float x, y, seconds;
 		NumberStyles number = NumberStyles.Float;
 		CultureInfo inv = CultureInfo.InvariantCulture;
-		if (w.Length == 2 && w[0] == "click" && GameObject.Find(w[1]) != null) {
-			Vector3 p = GameObject.Find(w[1]).transform.position;
+		GameObject target = w.Length == 2 && w[0] == "click" ? GameObject.Find(w[1]) : null;
+		if (target != null) {
+			Vector3 p = target.transform.position;
 			Input.mousePosition = new Vector3(p.x, p.y, 0);
 			Input.mouseButtonDown = true;
 			Engine.Frame(frame);
