@@ -20,8 +20,8 @@ public class Lvl_gen : MonoBehaviour {
 
 	public GameObject Cam;
 
-	int rand1;
-	int rand2;
+	int spot_slot;
+	int car_slot;
 	// Use this for initialization 
 	void Start () { 
 		generate_level();
@@ -30,28 +30,28 @@ public class Lvl_gen : MonoBehaviour {
 	void generate_level(){
 		// Random.Range with int bounds excludes the upper bound, so the spot is s2 to s14 and the
 		// player car s16 to s28; the two ranges never overlap, so they never share a slot.
-		rand1 = Random.Range(2,15);
-		rand2 = Random.Range(16,29);
+		spot_slot = Random.Range(2,15);
+		car_slot = Random.Range(16,29);
 		// chance is 1 or 2, and both branches currently do the same thing.
 		int chance = Random.Range(1,3);
 		Cam.SetActive(true);
 		foreach (Transform child in this.transform) {
 			
 			if(chance == 1) {
-				if (child.name == "s" + rand1) {
-					Instantiate (parking_spot,child.transform.position,child.transform.rotation);
+				if (child.name == "s" + spot_slot) {
+					Instantiate (parking_spot,child.position,child.rotation);
 				}
 				
-				if(child.name == "s" + rand2) {
-					Instantiate (p_car,child.transform.position,child.transform.rotation);
+				if(child.name == "s" + car_slot) {
+					Instantiate (p_car,child.position,child.rotation);
 				}
 			} else {
-				if (child.name == "s" + rand1) {
-					Instantiate (parking_spot,child.transform.position,child.transform.rotation);
+				if (child.name == "s" + spot_slot) {
+					Instantiate (parking_spot,child.position,child.rotation);
 				}
 				
-				if(child.name == "s" + rand2) {
-					Instantiate (p_car,child.transform.position,child.transform.rotation);
+				if(child.name == "s" + car_slot) {
+					Instantiate (p_car,child.position,child.rotation);
 				}
 			}
 		}
@@ -60,39 +60,39 @@ public class Lvl_gen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Must run after rand1 and rand2 are set so the spot and player car slots are skipped.
+	/// Must run after spot_slot and car_slot are set so the spot and player car slots are skipped.
 	/// </summary>
 	void add_cars(){
 
-		foreach (Transform child1 in this.transform) {
+		foreach (Transform child in this.transform) {
 			// Draws 1 to 5, so every other child slot always gets one of the five parked cars.
-			int chance1 = Random.Range(1,6);
-			if (child1.name == "s" + rand1 || child1.name == "s" + rand2) {
+			int chance = Random.Range(1,6);
+			if (child.name == "s" + spot_slot || child.name == "s" + car_slot) {
 				Debug.Log("Filled");
 			} else {
-				if(chance1 == 1) {
-						Instantiate (s_car1,child1.transform.position,child1.transform.rotation);
+				if(chance == 1) {
+						Instantiate (s_car1,child.position,child.rotation);
 						// cars_to_fill only counts down here; nothing in this class reads it.
 						cars_to_fill--;
 				}
 
-				if(chance1 == 2) {
-						Instantiate (s_car2,child1.transform.position,child1.transform.rotation);
+				if(chance == 2) {
+						Instantiate (s_car2,child.position,child.rotation);
 						cars_to_fill--;
 				}
 
-				if(chance1 == 3) {
-						Instantiate (s_car3,child1.transform.position,child1.transform.rotation);
+				if(chance == 3) {
+						Instantiate (s_car3,child.position,child.rotation);
 						cars_to_fill--;
 				}
 
-				if(chance1 == 4) {
-						Instantiate (s_car4,child1.transform.position,child1.transform.rotation);
+				if(chance == 4) {
+						Instantiate (s_car4,child.position,child.rotation);
 						cars_to_fill--;
 				}
 
-				if(chance1 == 5) {
-						Instantiate (s_car5,child1.transform.position,child1.transform.rotation);
+				if(chance == 5) {
+						Instantiate (s_car5,child.position,child.rotation);
 						cars_to_fill--;
 				}
 
