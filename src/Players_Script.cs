@@ -11,7 +11,7 @@ public class Players_Script : MonoBehaviour {
 	Transform target;
 
 	// Number that indicates target choice
-	int t = 1;
+	int target_num = 1;
 
 	// The movement speed
 	public float speed = 5f;
@@ -22,39 +22,39 @@ public class Players_Script : MonoBehaviour {
 	
 	void Update () {
 		//The player rotates so he always looks at the target
-		if ( t == 1) {
+		if ( target_num == 1) {
 			target = w1;		}
-		if ( t == 2) {
+		if ( target_num == 2) {
 			target = w2;		}
-		if ( t == 3) {
+		if ( target_num == 3) {
 			target = w3;		}
-		if ( t == 4) {
+		if ( target_num == 4) {
 			target = w4;		}
 		transform.LookAt(target);
 
 		//Player movement
 		float distThisFrame = speed * Time.deltaTime;
 		transform.position = Vector3.MoveTowards(transform.position, target.position, distThisFrame);
-		float dstnc = Vector3.Distance(transform.position, target.transform.position); 
+		float distance = Vector3.Distance(transform.position, target.position); 
 		// Switches target within 1 unit; with MoveTowards the walker reaches the point exactly and
 		// does not overshoot.
-		if (dstnc < 1) {
-			change_t(t);
+		if (distance < 1) {
+			change_target(target_num);
 		} 
 	}
 	//Function for changing target
-	void change_t(int num) {
+	void change_target(int num) {
 		if (num == 1) {
-			t = 2;
+			target_num = 2;
 		}
 		if (num == 2) {
-			t = 3;
+			target_num = 3;
 		}
 		if (num == 3) {
-			t = 4;
+			target_num = 4;
 		}
 		if (num == 4) {
-			t = 1;
+			target_num = 1;
 		}
 	}
 }
