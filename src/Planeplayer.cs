@@ -53,8 +53,8 @@ public class Planeplayer : MonoBehaviour
 		GameObject UI_target2;
 		UI_target = GameObject.Find("Wheely"); 
 		UI_target2 = GameObject.Find("controls"); 
-						UI_target.SetActive(false);
-						UI_target2.SetActive(false);
+		UI_target.SetActive(false);
+		UI_target2.SetActive(false);
 	}
 
 	void Update () 
@@ -64,7 +64,7 @@ public class Planeplayer : MonoBehaviour
 			next_point();
 		} else if(!flight_comp) {
 			Vector3 direction = (target.transform.position-transform.position); //find the direction from your postion to the current position of the target
-			Quaternion look = Quaternion.LookRotation(new Vector3(direction.x, direction.y, direction.z)); //create a variable to store that rotation
+			Quaternion look = Quaternion.LookRotation(direction); //create a variable to store that rotation
 			// Dividing by 10 makes turning ten times slower than the Speed used for forward
 			// movement.
 			transform.rotation = Quaternion.Lerp(transform.rotation, look, (Time.deltaTime * Speed)/ 10.0f); //Apply that rotation using some interpolation (lerp) for smoothness
