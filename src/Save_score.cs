@@ -56,7 +56,7 @@ public class Save_score : MonoBehaviour {
 
 	void Awake(){
 		// Keeps this object alive through scene loads so the other scripts see the same values.
-		DontDestroyOnLoad(transform.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 	// Use this for initialization 
 	void Start () { 
