@@ -369,9 +369,8 @@ namespace UnityEngine {
 
 		public static void Frame(float seconds) {
 			MonoBehaviour[] behaviours = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
-			Func<MonoBehaviour, bool> live = b => GameObject.all.Contains(b.gameObject) && b.gameObject.activeInHierarchy;
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.started)) {
-				if (live(b)) {
+				if (b.gameObject.activeInHierarchy) {
 					b.started = true;
 					Call(b, "Start");
 				}
@@ -379,7 +378,7 @@ namespace UnityEngine {
 			Time.deltaTime = seconds * Time.timeScale;
 			foreach (string method in new[] { "Update", "OnGUI" }) {
 				foreach (MonoBehaviour b in behaviours) {
-					if (b.started && live(b)) Call(b, method);
+					if (b.started && b.gameObject.activeInHierarchy) Call(b, method);
 				}
 			}
 			Input.mouseButtonDown = false;
